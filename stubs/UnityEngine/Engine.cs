@@ -237,6 +237,8 @@ namespace UnityEngine
         /// <summary>Host side: hold a key or button down, or release it.</summary>
         public static void Hold(string name, bool down) { if (down) held.Add(name); else held.Remove(name); }
 
+        internal static void Clear() { held.Clear(); }
+
         public static bool GetKey(string name) { return held.Contains(name); }
         public static bool GetButton(string name) { return held.Contains(name); }
     }
