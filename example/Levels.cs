@@ -220,6 +220,7 @@ public static class Levels
         enemyUI.to = 210;
         foreach (string sprite in new[] { "Health Enemy", "Back Enemy", "Front Enemy", "Enemy" })
             Widget<UISprite>(sprite, enemyPanel);
+        wail.EnemyUI = enemyUI;
 
         // The animals, their spawn points and the agent-driven one.
         var life = Obj("LifeManager").AddComponent<LifeManager>();

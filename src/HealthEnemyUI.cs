@@ -58,6 +58,8 @@ public class HealthEnemyUI : MonoBehaviour
         // nothing shows until a name is given.
         if (EnemyName != null) { EnemyUi.spriteName = EnemyName; }
 
+        WolfDeath = HealthWolf.deathwolf;
+
         //делаем прозрачность спрайтов интерфейса по необходимости
         if (AttackEnemy && !WolfDeath) { if (Alfa < 1) { Alfa = Alfa + Time.deltaTime * 2; AlphaRec(); } }
         else { if (Alfa > 0) { Alfa = Alfa - Time.deltaTime * 2; AlphaRec(); } }

@@ -26,6 +26,7 @@ public class WailSound : MonoBehaviour {
 	
 	private GameObject go;
 	public HealthWolf healthwolf;
+	public HealthEnemyUI EnemyUI;
 	private  bool press;
 	
 	private int Killhealth;
@@ -112,7 +113,14 @@ public class WailSound : MonoBehaviour {
 				Health = go.GetComponentInParent<HealthEnemy>();
 				// Each bite deals the enemy's DamageFromAttack plus the "Attack" upgrade at 100
 				// per unit.
-				if (Health != null)Health.healthEnemy -=Health.DamageFromAttack+DamageProgress;
+				if (Health != null){
+					Health.healthEnemy -=Health.DamageFromAttack+DamageProgress;
+					// The HUD's enemy panel shows the bitten animal while it lives.
+					EnemyUI.healthEnemyUI = Health.healthEnemy;
+					EnemyUI.AttackEnemy = Health.healthEnemy > 0;
+					LoserAiEnemy prey = go.GetComponentInParent<LoserAiEnemy>();
+					if (prey != null) EnemyUI.EnemyName = prey.EnemyName;
+				}
 			} 
 	}
 }
