@@ -42,5 +42,28 @@ public abstract class Play : IDisposable
         g.transform.rotation = Quaternion.Euler(0, heading, 0);
     }
 
+    /// <summary>Puts the first active animal of a kind just in front of the wolf, which stands at
+    /// the origin facing north.</summary>
+    protected static GameObject InFront(string kind, float distance = 1.5f)
+    {
+        GameObject animal = Animals(kind)[0];
+        Place(Wolf, 0, 0);
+        Place(animal, 0, distance, 180);
+        return animal;
+    }
+
+    /// <summary>Bites the animal in front with q until it dies, then lets it fall through and
+    /// respawn.</summary>
+    protected void Kill(string kind)
+    {
+        GameObject animal = InFront(kind);
+        var health = animal.GetComponent<HealthEnemy>();
+        while (health.healthEnemy > 0) Run("key q down", "frames 1");
+        Run("key q up");
+        for (int i = 0; i < 400 && animal.transform.position.z < 40 && animal.transform.position.z > -40
+            && animal.transform.position.x < 40 && animal.transform.position.x > -40; i++) Run("frames 1");
+        Run("frames 30");
+    }
+
     protected static float Distance(GameObject a, GameObject b) { return (a.transform.position - b.transform.position).magnitude; }
 }
