@@ -48,6 +48,7 @@ public class AnimalTests : Play
         Assert.True(stag.GetComponent<LoserAiEnemy>().Attack);
         Run("frames 130");
         Assert.True(Distance(stag, Wolf) > 9);
+        Assert.Equal(new[] { "run" }, stag.GetComponent<Animation>().Playing);
     }
 
     [Fact]

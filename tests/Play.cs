@@ -60,9 +60,8 @@ public abstract class Play : IDisposable
         var health = animal.GetComponent<HealthEnemy>();
         while (health.healthEnemy > 0) Run("key q down", "frames 1");
         Run("key q up");
-        for (int i = 0; i < 400 && animal.transform.position.z < 40 && animal.transform.position.z > -40
-            && animal.transform.position.x < 40 && animal.transform.position.x > -40; i++) Run("frames 1");
-        Run("frames 30");
+        for (int i = 0; i < 400 && Distance(animal, Wolf) < 30; i++) Run("frames 1");
+        Run("frames 2");
     }
 
     protected static float Distance(GameObject a, GameObject b) { return (a.transform.position - b.transform.position).magnitude; }
