@@ -164,6 +164,7 @@ public static class Levels
         deathScreen.SetActive(false);
 
         health.HealthUiFront = Widget<UISprite>("HealthBar", hud);
+        health.HealthUiFront.width = 210;
         health.healthwolfLabel = Widget<UILabel>("HealthLabel", hud);
         health.HealthmaxLabel = Widget<UILabel>("HealthMax", hud);
         health.BloodImage = Widget<UISprite>("Blood", hud);
