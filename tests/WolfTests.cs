@@ -56,6 +56,7 @@ public class WolfTests : Play
     public void TreesAreCulledByDistanceAndTheBillboardFacesTheCamera()
     {
         Assert.Equal(60, Get<Camera>("Main Camera").layerCullDistances[Levels.TreeLayer]);
+        Assert.Equal(5, Get<Camera>("Main Camera").layerCullDistances[9]);
         Assert.False(Get<Renderer>("Tree").isVisible);
         Place(Wolf, 0, 60);
         Run("frames 50");

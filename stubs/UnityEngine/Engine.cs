@@ -122,7 +122,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000;
         public Rect rect = new Rect(0, 0, 1, 1);
         public float orthographicSize = 5;
@@ -155,7 +154,7 @@ namespace UnityEngine
         {
             Vector3 v = View(p);
             float cull = layerCullDistances != null && layerCullDistances[layer] > 0 ? layerCullDistances[layer] : farClipPlane;
-            return v.z > nearClipPlane && v.z <= farClipPlane && (p - transform.position).magnitude <= cull
+            return v.z > 0.3f && v.z <= farClipPlane && (p - transform.position).magnitude <= cull
                 && Math.Abs(v.y) <= v.z * Half && Math.Abs(v.x) <= v.z * Half * Aspect;
         }
     }
@@ -220,7 +219,6 @@ namespace UnityEngine
         public static float GetFloat(string key) { return floats.TryGetValue(key, out float v) ? v : 0; }
         public static void SetInt(string key, int value) { ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { floats[key] = value; Save(); }
-        public static void DeleteAll() { ints.Clear(); floats.Clear(); Save(); }
 
         static void Save()
         {

@@ -278,7 +278,7 @@ namespace UnityEngine
         public float baseOffset;
         public bool updatePosition = true;
         public bool updateRotation = true;
-        public Vector3 destination;
+        Vector3 destination;
         bool hasDestination;
 
         public bool SetDestination(Vector3 target)
