@@ -121,7 +121,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        const float fieldOfView = 60;
         public float farClipPlane = 1000;
         public Rect rect = new Rect(0, 0, 1, 1);
         public float orthographicSize = 5;
