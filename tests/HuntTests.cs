@@ -8,6 +8,24 @@ public class HuntTests : Play
 
     static int Health(GameObject animal) { return animal.GetComponent<HealthEnemy>().healthEnemy; }
 
+    static float Head() { return Mathf.DeltaAngle(0, Obj("Head").transform.localRotation.eulerAngles.z); }
+
+    /// <summary>The head rises to about 50 while the howl plays, and is back at 0 once it has come
+    /// down; its last step down may pass 0 by one frame's turn.</summary>
+    void TheHeadTurnsWhileTheHowlPlaysAndComesBack()
+    {
+        float highest = 0;
+        for (int i = 0; i < 400 && Get<AudioSource>("Wolf").isPlaying; i++)
+        {
+            Run("frames 1");
+            Assert.InRange(Head(), 0, 51);
+            highest = System.Math.Max(highest, Head());
+        }
+        Assert.InRange(highest, 45, 51);
+        Run("frames 100");
+        Assert.InRange(Head(), -1, 0);
+    }
+
     [Fact]
     public void TheAButtonBitesTheAnimalInFrontOncePerPressWithACooldown()
     {
@@ -54,8 +72,8 @@ public class HuntTests : Play
         PlayerPrefs.SetInt("Wail", 0);
         Run("load Game", "frames 2", "key w down", "frames 20", "key w up");
         Assert.Equal("Howl", Get<AudioSource>("Wolf").Playing.name);
-        Assert.NotEqual(0, Mathf.DeltaAngle(0, Obj("Head").transform.localRotation.eulerAngles.z));
-        Run("frames 200", "key q down", "frames 2");
+        TheHeadTurnsWhileTheHowlPlaysAndComesBack();
+        Run("key q down", "frames 2");
         Assert.Equal("Bite", Get<AudioSource>("Wolf").Playing.name);
         Assert.Contains("bite", Get<Animation>("Wolf").Playing);
     }
@@ -65,7 +83,7 @@ public class HuntTests : Play
     {
         Run("frames 60");
         Assert.Equal("Howl", Get<AudioSource>("Wolf").Playing?.name);
-        Assert.NotEqual(0, Mathf.DeltaAngle(0, Obj("Head").transform.localRotation.eulerAngles.z));
+        TheHeadTurnsWhileTheHowlPlaysAndComesBack();
 
         PlayerPrefs.SetInt("Wail", 0);
         Run("load Game", "frames 300");

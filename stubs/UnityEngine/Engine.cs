@@ -1,6 +1,7 @@
 // Plain stand-in for the rest of the Unity engine that src/ and the example call: animation, audio,
 // cameras and renderer visibility, PlayerPrefs, Input, Time, Application, Debug, Gizmos and the
-// inspector attributes. Nothing is drawn or heard; clips are names with a length.
+// inspector attributes. Nothing is drawn or heard; clips are names with a length, and a playing one
+// holds the bones below its object to their pose.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,6 +35,16 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         WrapMode mode;
+        // The bones: the transforms below the object when the Animation was added, and their local
+        // rotations then, which is the pose of the placeholder clips.
+        Transform[] bones;
+        Quaternion[] pose;
+
+        internal override void Added()
+        {
+            bones = transform.Tree().Skip(1).ToArray();
+            pose = bones.Select(b => b.localRotation).ToArray();
+        }
 
         public void AddClip(AnimationClip clip)
         {
@@ -70,6 +81,8 @@ namespace UnityEngine
                 s.time += dt * Math.Abs(s.speed);
                 if (s.wrapMode != WrapMode.Loop && s.time >= s.length) s.playing = false;
             }
+            if (Playing.Any())
+                for (int i = 0; i < bones.Length; i++) bones[i].localRotation = pose[i];
         }
 
         internal override void AfterClone()
