@@ -180,6 +180,7 @@ public class Proba : MonoBehaviour
             if (DistansPlayer >= 10) { ModeVelocity = 1; }  //если находимся на расстоянии 10 и больше смениа анимацию на ханьбу
             else if (DistansPlayer <= 8 && DistansPlayer > 2) { ModeVelocity = 0.5f; } //если равно или меньше 8 но больше 2 то смениа анимацию на атаку
             else  if (DistansPlayer <= 2) { ModeVelocity = 0; } //останавливаемся и играем атакующую анимацию
+            Navigator.speed = ModeVelocity;
         }
     }
 

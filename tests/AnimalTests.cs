@@ -58,10 +58,11 @@ public class AnimalTests : Play
         Vector3 start = wanderer.transform.position;
         Run("frames 1000");
         Assert.True((wanderer.transform.position - start).magnitude > 1);
-        Place(Wolf, wanderer.transform.position.x + 10, wanderer.transform.position.z);
-        float nearest = 10;
-        for (int i = 0; i < 1500; i++) { Run("frames 1"); nearest = System.Math.Min(nearest, Distance(wanderer, Wolf)); }
-        Assert.True(nearest < 3, "came within " + nearest);
+        // The chase starts after an Idle pick, which leaves the agent's speed at 0.
+        for (int i = 0; i < 1000 && Get<Proba>("Wanderer").SpeedMode != "Idle"; i++) Run("frames 1");
+        Place(Wolf, wanderer.transform.position.x + 11, wanderer.transform.position.z);
+        Run("frames 1500");
+        Assert.InRange(Distance(wanderer, Wolf), 1, 1.5f);
         Assert.InRange(wanderer.transform.position.y, 0.5f, 1);
     }
 
