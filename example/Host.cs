@@ -99,6 +99,12 @@ public class Host
 
     static string Heading(Transform t) { return F(t.eulerAngles.y); }
 
+    /// <summary>An animal's heading and its tilt: pitch and roll, from -180 to 180.</summary>
+    static string Pose(Transform t)
+    {
+        return " heading " + Heading(t) + " tilt " + F(Mathf.DeltaAngle(0, t.eulerAngles.x)) + " " + F(Mathf.DeltaAngle(0, t.eulerAngles.z));
+    }
+
     static string Clips(GameObject g)
     {
         Animation a = g.GetComponent<Animation>();
@@ -122,8 +128,11 @@ public class Host
                 output.WriteLine("image " + g.name + ": " + i.sprite?.name + " fill " + F(i.fillAmount) + " alpha " + F(i.color.a));
             foreach (AudioSource a in g.Components<AudioSource>().Where(a => a.isPlaying))
                 output.WriteLine("sound " + g.name + ": " + a.Playing?.name);
-            foreach (Camera c in g.Components<Camera>().Where(c => !g.CompareTag("MainCamera")))
-                output.WriteLine("camera " + g.name + ": rect " + c.rect + " size " + F(c.orthographicSize));
+            foreach (Camera c in g.Components<Camera>())
+                output.WriteLine("camera " + g.name + ": " + (g.CompareTag("MainCamera") ? "at " + g.transform.position + " heading " + Heading(g.transform)
+                    : "rect " + c.rect + " size " + F(c.orthographicSize)));
+            foreach (UITweener t in g.Components<UITweener>())
+                output.WriteLine("tween " + g.name + ": at " + g.transform.localPosition);
             foreach (Renderer r in g.Components<Renderer>().Where(r => r.material.mainTextureScale.x != 1))
                 output.WriteLine("texture " + g.name + ": scale " + r.material.mainTextureScale);
         }
@@ -136,10 +145,10 @@ public class Host
         {
             var ai = e.GetComponent<AiEnemy>();
             var prey = e.GetComponent<LoserAiEnemy>();
-            output.WriteLine("animal " + e.name + " at " + e.transform.position + " health " + e.healthEnemy
+            output.WriteLine("animal " + e.name + " at " + e.transform.position + Pose(e.transform) + " health " + e.healthEnemy
                 + " attacks " + (ai != null ? ai.Attack : prey.Attack) + Clips(e.gameObject));
         }
         foreach (Proba p in active.SelectMany(g => g.Components<Proba>()))
-            output.WriteLine("animal " + p.name + " at " + p.transform.position + " agent");
+            output.WriteLine("animal " + p.name + " at " + p.transform.position + Pose(p.transform) + " agent");
     }
 }

@@ -46,6 +46,14 @@ public static class Levels
         return Obj(name, position, parent).AddComponent<T>();
     }
 
+    /// <summary>A UI button: its script and a UILabel with its caption, its name.</summary>
+    static T Button<T>(string name, GameObject parent) where T : Component
+    {
+        var button = Widget<T>(name, parent);
+        button.gameObject.AddComponent<UILabel>().text = name;
+        return button;
+    }
+
     static void Menu()
     {
         OnClick.Clear();
@@ -94,7 +102,7 @@ public static class Levels
         ambient.AddComponent<BackGroundSound>().RandomSound = new[] { Sound("Wind", 4), Sound("Birds", 3), Sound("Owl", 2) };
 
         Obj("Ads").AddComponent<Reclama>();
-        Widget<ExitGame>("Quit", ui);
+        Button<ExitGame>("Quit", ui);
     }
 
     static void Game()
@@ -150,17 +158,17 @@ public static class Levels
         var aButton = Widget<VCButtonBase>("A", hud);
         var timer = Widget<UISprite>("ATimer", aButton.gameObject).gameObject.AddComponent<ButtonTimer>();
         timer.TimerActiv = 1.5f;
-        GameObject pause = Widget<PauseOn>("Pause", hud).gameObject;
+        GameObject pause = Button<PauseOn>("Pause", hud).gameObject;
         GameObject pauseMenu = Obj("PauseMenu", hud);
-        Widget<PauseOff>("Resume", pauseMenu);
-        Widget<Restart>("Restart", pauseMenu);
-        Widget<Exit>("Exit", pauseMenu);
+        Button<PauseOff>("Resume", pauseMenu);
+        Button<Restart>("Restart", pauseMenu);
+        Button<Exit>("Exit", pauseMenu);
         pauseMenu.SetActive(false);
         OnClick["Pause"] = () => pauseMenu.SetActive(true);
         OnClick["Resume"] = () => pauseMenu.SetActive(false);
         GameObject deathScreen = Obj("DeathScreen", hud);
-        Widget<RestartDeath>("Again", deathScreen);
-        Widget<Exit>("Exit", deathScreen);
+        Button<RestartDeath>("Again", deathScreen);
+        Button<Exit>("Exit", deathScreen);
         deathScreen.SetActive(false);
 
         health.HealthUiFront = Widget<UISprite>("HealthBar", hud);
