@@ -191,7 +191,7 @@ public class AiEnemy : MonoBehaviour
     private void ChangeMode()
     {
         //если враг упёрся в препятствие ищет новую точку перемещения
-       if (HorizontalMovement.magnitude <= 0.04f && ModeVelocity != 0 && !Attack)
+       if (HorizontalMovement.magnitude <= 0.04f && ModeVelocity != 0 && !Attack && !ActivDistans)
         {
             RandomPoint(Enemy.position, Randomrange, out point);
             Navigator.SetDestination(point);

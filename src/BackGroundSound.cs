@@ -27,7 +27,7 @@ public class BackGroundSound : MonoBehaviour {
 			Timer--;
 		} else {
 		Timer = Random.Range(minTime,maxTime);
-		sound.clip = RandomSound[random];
+		if (!sound.isPlaying) sound.clip = RandomSound[random];
 		random = Random.Range(0,RandomSound.Length);
 		// A clip still playing is not restarted.
 		if (!sound.isPlaying) sound.Play();

@@ -73,13 +73,13 @@ public class LifeManager : MonoBehaviour {
 	void Update () {
 		
 		// Each frame checks only one clone per kind, stepping round the pool, so with 5 bears a
-		// kill is noticed within 5 frames.
+		// kill is noticed within 5 frames. A kind whose pool is empty is skipped.
 		if (BEAR < BEARAmount-1){
 			BEAR++;
 			} else {
 			BEAR = 0;
 		}
-		if (!CloneBEAR[BEAR].activeSelf) {
+		if (BEAR < CloneBEAR.Length && !CloneBEAR[BEAR].activeSelf) {
 			score.profit += BonusBEAR;
 			// Quest counts stop at zero so extra kills do not push them negative.
 			if (Quest.BEAR != 0) {
@@ -99,7 +99,7 @@ public class LifeManager : MonoBehaviour {
 			} else {
 			BOAR = 0;
 		}
-		if (!CloneBOAR[BOAR].activeSelf) {
+		if (BOAR < CloneBOAR.Length && !CloneBOAR[BOAR].activeSelf) {
 			score.profit += BonusBOAR;
 			if (Quest.BOAR != 0) {
 			Quest.BOAR -= 1;
@@ -117,7 +117,7 @@ public class LifeManager : MonoBehaviour {
 			} else {
 			FOX = 0;
 		}
-		if (!CloneFOX[FOX].activeSelf) {
+		if (FOX < CloneFOX.Length && !CloneFOX[FOX].activeSelf) {
 			score.profit += BonusFOX;
 			if (Quest.FOX != 0) {
 			Quest.FOX -= 1;
@@ -134,7 +134,7 @@ public class LifeManager : MonoBehaviour {
 			} else {
 			RABBIT = 0;
 		}
-		if (!CloneRABBIT[RABBIT].activeSelf) {
+		if (RABBIT < CloneRABBIT.Length && !CloneRABBIT[RABBIT].activeSelf) {
 			score.profit += BonusRABBIT;
 			if (Quest.RABBIT != 0) {
 			Quest.RABBIT -= 1;
@@ -151,7 +151,7 @@ public class LifeManager : MonoBehaviour {
 			} else {
 			STAG = 0;
 		}
-		if (!CloneSTAG[STAG].activeSelf) {
+		if (STAG < CloneSTAG.Length && !CloneSTAG[STAG].activeSelf) {
 			score.profit += BonusSTAG;
 			if (Quest.STAG != 0) {
 			Quest.STAG -= 1;

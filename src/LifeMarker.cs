@@ -73,7 +73,7 @@ public class LifeMarker : MonoBehaviour {
 		// DistansPlayer is compared with the square of DistansMarkerActiv, so it must be a squared
 		// distance; an activation of 30 means 900.
 		if (aiEnemy.DistansPlayer > DistansMarkerActiv * DistansMarkerActiv) {
-			if (!Marker) {
+			if (!Marker && !Health) {
 				guiimage.sprite = MarkerSprite;
 				// Sprite and size are set only on the frame the marker turns on, not every frame.
 				guiimage.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, 5, 4);
@@ -89,6 +89,8 @@ public class LifeMarker : MonoBehaviour {
 				// The fill starts at current health on switching, so the drain above begins from
 				// the true value.
 				guiimage.fillAmount = health;
+				// The marker is switched off, so it is set again once the attack ends.
+				Marker = false;
 				guiimage.sprite = HealthSprite;
 				guiimage.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, 1, 1);
 				Health = true;

@@ -70,7 +70,7 @@ public class LifeMarkerLoser : MonoBehaviour {
 		
 		// DistansPlayer is a squared distance, matched against the squared activation range.
 		if (aiEnemy.DistansPlayer > DistansMarkerActiv * DistansMarkerActiv) {
-			if (!Marker) {
+			if (!Marker && !Health) {
 				guiimage.sprite = MarkerSprite;
 				guiimage.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, 3, 4);
 				Marker = true;
@@ -82,6 +82,7 @@ public class LifeMarkerLoser : MonoBehaviour {
 		if (aiEnemy.Attack) {
 			if (!Health) {
 				guiimage.fillAmount = health;
+				Marker = false;
 				guiimage.sprite = HealthSprite;
 				guiimage.rectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, 1, 1);
 				Health = true;

@@ -167,7 +167,7 @@ public class LoserAiEnemy : MonoBehaviour
     //в этой функции задаются случайные параметры движения
     private void ChangeMode()
     {
-        if (HorizontalMovement.magnitude <= 0.04f && ModeVelocity != 0 && !Attack ) 
+        if (HorizontalMovement.magnitude <= 0.04f && ModeVelocity != 0 && !Attack && !ActivDistans) 
         { RandomPoint(Enemy.position, Randomrange, out point); Navigator.SetDestination(point); }
         if (Attack || !go.activeSelf || death) { return; }
         else

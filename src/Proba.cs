@@ -190,8 +190,8 @@ public class Proba : MonoBehaviour
     private void GroundRay()
     {
         grounded = Physics.Raycast(Enemy.position + Enemy.up * -groundedCheckOffset, Enemy.up * -1, out hit, groundedDistance, groundLayers);
-        // On a miss, hit.distance is 0, so Raydistance reads 1, the same as touching ground.
-        Raydistance = Mathf.Lerp(1f, 0f, hit.distance / groundedDistance);
+        // A miss means the ground is farther than the ray, so Raydistance reads 0 and the offset goes down.
+        Raydistance = grounded ? Mathf.Lerp(1f, 0f, hit.distance / groundedDistance) : 0f;
     }
 
     /// <summary>

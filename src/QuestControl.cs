@@ -85,8 +85,11 @@ public class QuestControl : MonoBehaviour {
 				QuestNumber++;
 				
 				PlayerPrefs.SetInt("QuestNumber", QuestNumber);
+				// Past quest 20 a random quest is picked on this tick, so quest 20's bonus is paid once.
+				OutOffRange = QuestNumber > 20;
 				}
-			} else {
+			}
+			if (OutOffRange) {
 				// Random.Range with ints excludes the top, so a random quest is between 0 and 19.
 				QuestNumber = Random.Range(0,20);
 			}

@@ -49,8 +49,8 @@ public class WailSound : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The `press` latch allows one bite per button press until the button is released.
-		if (Abutton.Pressed && healthwolf.healthwolf > 0 && !press || Input.GetKey("q"))
+		// The `press` latch allows one bite per press of the button or q until both are released.
+		if ((Abutton.Pressed || Input.GetKey("q")) && healthwolf.healthwolf > 0 && !press)
 		{
 			press = true;
 			// Biting cancels a howl, so the head lowers again.
@@ -64,7 +64,7 @@ public class WailSound : MonoBehaviour {
 				
 		}
 		
-		if (!Abutton.Pressed && press)
+		if (!Abutton.Pressed && !Input.GetKey("q") && press)
 		{
 			press = false;
 		}

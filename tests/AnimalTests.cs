@@ -55,6 +55,8 @@ public class AnimalTests : Play
     public void TheAgentDrivenAnimalWandersChasesAndKeepsToTheGround()
     {
         GameObject wanderer = Obj("Wanderer");
+        // Higher than its ground ray reaches, it is pulled down to the ground.
+        wanderer.GetComponent<NavMeshAgent>().baseOffset = 3;
         Vector3 start = wanderer.transform.position;
         Run("frames 1000");
         Assert.True((wanderer.transform.position - start).magnitude > 1);

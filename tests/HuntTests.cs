@@ -45,15 +45,21 @@ public class HuntTests : Play
     }
 
     [Fact]
-    public void QBitesEveryFrameAndTheAttackUpgradeAdds()
+    public void QBitesOncePerPressWhileTheWolfLivesAndTheAttackUpgradeAdds()
     {
         PlayerPrefs.SetFloat("Attack", 0.5f);
         Run("load Game", "frames 2");
         GameObject fox = InFront("FOX");
-        Run("key q down", "frames 1");
+        Run("key q down", "frames 2");
         Assert.Equal(30, Health(fox));
-        Run("frames 1", "key q up");
+        Run("key q up", "frames 1", "key q down", "frames 1", "key q up", "frames 1");
         Assert.Equal(-40, Health(fox));
+
+        Place(fox, 0, -50);
+        GameObject rabbit = InFront("RABBIT");
+        Get<HealthWolf>("Wolf").healthwolf = 0;
+        Run("key q down", "frames 1");
+        Assert.Equal(100, Health(rabbit));
     }
 
     [Fact]
@@ -94,7 +100,8 @@ public class HuntTests : Play
     public void AKilledAnimalPlaysItsDeathFallsThroughAndIsHidden()
     {
         GameObject rabbit = InFront("RABBIT");
-        Run("key q down", "frames 4", "key q up", "frames 2");
+        for (int i = 0; i < 4; i++) Run("key q down", "frames 1", "key q up", "frames 1");
+        Run("frames 1");
         Assert.Contains("death", rabbit.GetComponent<Animation>().Playing);
         Assert.Equal("RABBITDeath", rabbit.GetComponent<AudioSource>().Playing.name);
         bool trigger = false;
@@ -121,5 +128,17 @@ public class HuntTests : Play
         Assert.Equal(100, Health(rabbit));
         Assert.True(Distance(rabbit, Wolf) >= 38);
         Assert.Contains(Get<LifeManager>("LifeManager").SpawnPoint, p => (p.position - rabbit.transform.position).magnitude < 3 && !p.GetComponent<VisibleCharacter>().Visible);
+    }
+
+    [Fact]
+    public void AKindWithAnEmptyPoolLeavesTheOtherKindsRecycled()
+    {
+        Run("load Game");
+        var life = Get<LifeManager>("LifeManager");
+        life.BEARAmount = 0;
+        life.CloneBEAR = new GameObject[0];
+        Run("frames 2");
+        Kill("FOX");
+        Assert.Equal(100, Get<Score>("Score").profit);
     }
 }

@@ -58,8 +58,7 @@ public abstract class Play : IDisposable
     {
         GameObject animal = InFront(kind);
         var health = animal.GetComponent<HealthEnemy>();
-        while (health.healthEnemy > 0) Run("key q down", "frames 1");
-        Run("key q up");
+        while (health.healthEnemy > 0) Run("key q down", "frames 1", "key q up", "frames 1");
         for (int i = 0; i < 400 && Distance(animal, Wolf) < 30; i++) Run("frames 1");
         Run("frames 2");
     }

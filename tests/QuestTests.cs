@@ -41,6 +41,19 @@ public class QuestTests : Play
     }
 
     [Fact]
+    public void FinishingQuestTwentyPaysItsBonusOnceThenQuestsAreRandom()
+    {
+        PlayerPrefs.SetInt("QuestNumber", 20);
+        Run("load Game", "frames 30");
+        Assert.Contains("label QuestAmount1: STAG - 8", Run("show"));
+        Quest.BEAR = Quest.STAG = 0;
+        Run("frames 60");
+        Assert.Equal(2000, Get<Score>("Score").profit);
+        Assert.Equal(21, PlayerPrefs.GetInt("QuestNumber"));
+        Assert.InRange(int.Parse(Get<UILabel>("QuestNumber").text), 0, 19);
+    }
+
+    [Fact]
     public void TheQuestPanelSlidesInAndOut()
     {
         Run("click Quest On", "frames 30");
