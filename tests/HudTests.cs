@@ -63,7 +63,7 @@ public class HudTests : Play
         Assert.Equal("FOX", Get<UISprite>("Enemy").spriteName);
 
         InFront("FOX");
-        for (int i = 0; i < 3; i++) Run("key q down", "frames 1", "key q up", "frames 1");
+        for (int i = 0; i < 3; i++) Bite();
         Run("frames 27");
         Assert.Equal(0, Get<UISprite>("Front Enemy").alpha, 1);
     }

@@ -100,7 +100,7 @@ public class HuntTests : Play
     public void AKilledAnimalPlaysItsDeathFallsThroughAndIsHidden()
     {
         GameObject rabbit = InFront("RABBIT");
-        for (int i = 0; i < 4; i++) Run("key q down", "frames 1", "key q up", "frames 1");
+        for (int i = 0; i < 4; i++) Bite();
         Run("frames 1");
         Assert.Contains("death", rabbit.GetComponent<Animation>().Playing);
         Assert.Equal("RABBITDeath", rabbit.GetComponent<AudioSource>().Playing.name);

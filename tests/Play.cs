@@ -52,13 +52,16 @@ public abstract class Play : IDisposable
         return animal;
     }
 
+    /// <summary>One press and release of q: one bite.</summary>
+    protected void Bite() { Run("key q down", "frames 1", "key q up", "frames 1"); }
+
     /// <summary>Bites the animal in front with q until it dies, then lets it fall through and
     /// respawn.</summary>
     protected void Kill(string kind)
     {
         GameObject animal = InFront(kind);
         var health = animal.GetComponent<HealthEnemy>();
-        while (health.healthEnemy > 0) Run("key q down", "frames 1", "key q up", "frames 1");
+        while (health.healthEnemy > 0) Bite();
         for (int i = 0; i < 400 && Distance(animal, Wolf) < 30; i++) Run("frames 1");
         Run("frames 2");
     }
