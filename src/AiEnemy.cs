@@ -298,7 +298,7 @@ public class AiEnemy : MonoBehaviour
                         animation.CrossFade(BiteAnimation[AnimNumber].name);
                         audioSource.clip = BiteAudio[AnimNumber];
                         audioSource.Play();
-                        RiycastingAttack();
+                        RaycastingAttack();
                     }
                 }
             }
@@ -326,20 +326,20 @@ public class AiEnemy : MonoBehaviour
         return false;
     }
 
-    void RiycastingAttack()
+    void RaycastingAttack()
     {
         // The raycast runs along local forward, 0.1 above the pivot, reaching 3 units, and only
         // hits raycastLayers.
-        Vector3 raiBack = Enemy.TransformDirection(new Vector3(0, 0, 1));
+        Vector3 fwd = Enemy.TransformDirection(new Vector3(0, 0, 1));
         
-        Debug.DrawRay(Enemy.position + Enemy.up * 0.1f, Quaternion.AngleAxis(0, Enemy.up) * raiBack * 3f, Color.white);
+        Debug.DrawRay(Enemy.position + Enemy.up * 0.1f, Quaternion.AngleAxis(0, Enemy.up) * fwd * 3f, Color.white);
         RaycastHit hit;
         
 
-        bool back = Physics.Raycast(Enemy.position + Enemy.up * 0.1f, Quaternion.AngleAxis(0, Enemy.up) * raiBack, out hit, 3f, raycastLayers);
-        if (back)
+        bool ahead = Physics.Raycast(Enemy.position + Enemy.up * 0.1f, Quaternion.AngleAxis(0, Enemy.up) * fwd, out hit, 3f, raycastLayers);
+        if (ahead)
         {
-            Debug.DrawRay(Enemy.position + Enemy.up * 0.1f, Quaternion.AngleAxis(0, Enemy.up) * raiBack * 3f, Color.red);
+            Debug.DrawRay(Enemy.position + Enemy.up * 0.1f, Quaternion.AngleAxis(0, Enemy.up) * fwd * 3f, Color.red);
 
             GameObject go = hit.collider.gameObject;
             Health = go.GetComponentInParent<HealthWolf>();

@@ -60,7 +60,7 @@ public class WailSound : MonoBehaviour {
 			}
 			audio.clip = Bite;
 			if (!audio.isPlaying) audio.Play();
-			Riycasting();
+			Raycasting();
 				
 		}
 		
@@ -100,7 +100,7 @@ public class WailSound : MonoBehaviour {
 		}
 	}
 	
-	void Riycasting(){
+	void Raycasting(){
 			Vector3 fwd = transform.TransformDirection(new Vector3(0,0,1));
 			Debug.DrawRay(transform.position +transform.up*0.1f, Quaternion.AngleAxis(0, transform.up) * fwd * 3, Color.white);
 			
