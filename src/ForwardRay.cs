@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// Контроллер sидения врага по земле спереди
+/// Контроллер сидения врага по земле спереди
 /// </summary>
 public class ForwardRay : MonoBehaviour
 {
@@ -43,7 +43,7 @@ public class ForwardRay : MonoBehaviour
 
 
     /// <summary>
-    /// Контроллер sидения врага спереди и определения угла поворота спереди
+    /// Контроллер сидения врага спереди и определения угла поворота спереди
     /// </summary>
 	private void Raycasting()
     {
@@ -53,8 +53,8 @@ public class ForwardRay : MonoBehaviour
 
         // A ray down from the front transform. The closer the ground, the stronger the positive
         // pitch steer.
-        bool left = Physics.Raycast(RaiFront.position + (RaiFront.up * -groundedCheckOffset), RaiFront.up * -1, out hit, RayDistance, raycastLayers);
-        if (left)
+        bool front = Physics.Raycast(RaiFront.position + (RaiFront.up * -groundedCheckOffset), RaiFront.up * -1, out hit, RayDistance, raycastLayers);
+        if (front)
         {
            
             // Distance 0 gives 1 and full RayDistance gives 0. For example, with RayDistance 2, a
@@ -67,8 +67,8 @@ public class ForwardRay : MonoBehaviour
             _SteerLeft = 0;
             _LeftTurn = false;
         }
-        bool right = Physics.Raycast(RaiBack.position + (RaiBack.up * -groundedCheckOffset), RaiBack.up * -1, out hit, RayDistance, raycastLayers);
-        if (right)
+        bool back = Physics.Raycast(RaiBack.position + (RaiBack.up * -groundedCheckOffset), RaiBack.up * -1, out hit, RayDistance, raycastLayers);
+        if (back)
         {
             // The back ray contributes a negative value, so level ground under both ends cancels
             // out to 0 pitch.
@@ -95,10 +95,10 @@ public class ForwardRay : MonoBehaviour
 
     private void Rotation()
     {
-        float rotateFancy = InputSteer * turnSpeed * Time.deltaTime;
+        float angle = InputSteer * turnSpeed * Time.deltaTime;
         // This pitches around the local right axis by InputSteer*turnSpeed per second. The angle
         // is in radians, per the obsolete RotateAround(axis, angle).
-        MyTransform.RotateAround(-MyTransform.right, rotateFancy);
+        MyTransform.RotateAround(-MyTransform.right, angle);
     }
 
 	private void OnDrawGizmos()

@@ -15,8 +15,6 @@ public class Life : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float scaleY = Size;
-		float scaleX = 1f;
-		renderer.material.SetTextureScale(	"_MainTex", new Vector2(scaleY,scaleX));
+		renderer.material.SetTextureScale(	"_MainTex", new Vector2(Size, 1f));
 	}
 }

@@ -114,8 +114,8 @@ public class Proba : MonoBehaviour
         {
             inputSteer = Mathf.Clamp(Enemy.InverseTransformDirection(Navigator.desiredVelocity).x, -1, 1);
             // Steer -1..1 maps to up to 180 degrees per second of yaw.
-            float rotateStrange = inputSteer * 180f * Time.deltaTime;
-            transform.Rotate(0, rotateStrange, 0);
+            float angle = inputSteer * 180f * Time.deltaTime;
+            transform.Rotate(0, angle, 0);
         }
        
     }
