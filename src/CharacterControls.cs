@@ -42,7 +42,7 @@ void Awake()
 	
 	// Gravity is a force scaled by mass, so the acceleration equals gravity whatever the mass. It
 	// is computed once, so later changes to gravity or mass are ignored here.
-	gravityVelocity.Set(0.0f,(-gravity * (float)rigidbody.mass),0.0f);
+	gravityVelocity.Set(0.0f,(-gravity * rigidbody.mass),0.0f);
 	
 }
 
@@ -52,8 +52,7 @@ void Update()
 	
 if (grounded) {
 // The y component of inputMoveDirection is the turn input, not vertical movement.
-float input = inputMoveDirection.y;
-float rot = input * RotationSpeed * Time.deltaTime;
+float rot = inputMoveDirection.y * RotationSpeed * Time.deltaTime;
 thisTransform.Rotate(0f, rot, 0f);
 
 RotStand = inputMoveDirection.y;

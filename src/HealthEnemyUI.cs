@@ -67,8 +67,7 @@ public class HealthEnemyUI : MonoBehaviour
         //процент жизни
         if (healthmem != healthEnemyUI) 
         {
-            float result = from + step * healthEnemyUI;
-            FrontUi.width = (int)result;
+            FrontUi.width = (int)(from + step * healthEnemyUI);
             healthmem = healthEnemyUI;        
         }
 	}

@@ -8,11 +8,11 @@ public class HealthWolf : MonoBehaviour {
 	public UILabel HealthmaxLabel; // Метка максимального здоровья
 	
 	public static bool deathwolf; // Смерть
-	public UnityEngine.GameObject AButton;
-	public UnityEngine.GameObject AnalogJoystick;
-	public UnityEngine.GameObject Pause;
-	public UnityEngine.GameObject DeathSprite;
-	public UnityEngine.GameObject Quest;
+	public GameObject AButton;
+	public GameObject AnalogJoystick;
+	public GameObject Pause;
+	public GameObject DeathSprite;
+	public GameObject Quest;
 	
 	public int healthmax; // Максимальное здоровья
 	private float healthmem; // Кэширование здоровья
@@ -109,8 +109,7 @@ public class HealthWolf : MonoBehaviour {
 				// Blood only flashes when health went down, not when it regenerates.
 				Blood = 0.3f;	
 			}
-			float step2 = from + (step*healthwolf);
-			HealthUiFront.width = (int)(step2);
+			HealthUiFront.width = (int)(from + step*healthwolf);
 			healthwolfLabel.text = "" + healthwolf;
 			healthmem = healthwolf;
 		}

@@ -56,8 +56,7 @@ public class LifeManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		GameObject PlayerR = GameObject.FindGameObjectWithTag("Player");
-		Player = PlayerR.transform;
+		Player = GameObject.FindGameObjectWithTag("Player").transform;
 				
 		// Visibility components are indexed like SpawnPoint, so both arrays must stay the same
 		// length.
@@ -170,7 +169,7 @@ public class LifeManager : MonoBehaviour {
 	/// since 1600 is 40 squared.
 	/// </summary>
 	void SearchSpawn () {	
-		for (int i = 0, c = 30; i < c; i++){
+		for (int i = 0; i < 30; i++){
 			int PointR = Random.Range(0,SpawnPoint.Length);
 			if (!visible[PointR].Visible)
 				if ((SpawnPoint[PointR].transform.position - Player.position).sqrMagnitude >= 1600) {
