@@ -11,7 +11,7 @@ public class AnimationController : MonoBehaviour {
 	
 	private float Interval = 0.1f;
 	
-	private Rigidbody Rigicontrollerr;
+	private Rigidbody rigidbody_;
 
 
 
@@ -21,7 +21,7 @@ public class AnimationController : MonoBehaviour {
         {
             get
             {
-                return new Vector3(Rigicontrollerr.velocity.x, 0f, Rigicontrollerr.velocity.z);
+                return new Vector3(rigidbody_.velocity.x, 0f, rigidbody_.velocity.z);
             }
 		}
 		
@@ -29,7 +29,7 @@ public class AnimationController : MonoBehaviour {
 	
 	void Start () {
 
-	Rigicontrollerr = gameObject.GetComponent<Rigidbody>();
+	rigidbody_ = gameObject.GetComponent<Rigidbody>();
 	animation.wrapMode = WrapMode.Once;
 		
 	animation[idle.name].wrapMode = WrapMode.Loop;

@@ -13,8 +13,8 @@ public class ButtonTimer : MonoBehaviour {
 		
 		UISprite button;
 		
-		float timefloat;
-		float timer2 = 1;
+		float drainRate;
+		float fill = 1;
 		
 		
 		// Use this for initialization
@@ -26,20 +26,20 @@ public class ButtonTimer : MonoBehaviour {
 		// Update is called once per frame
 		void Update () {
 			// Drain rate per second; TimerActiv 2 gives 0.5, so the fill empties in two seconds.
-			timefloat = 1 / TimerActiv;
+			drainRate = 1 / TimerActiv;
 			if (Dbutton.Pressed && !Pressed) {
 				Pressed = true;
 			}
-			if (Pressed && timer2 > 0) {
-				timer2 -= Time.deltaTime * timefloat;
+			if (Pressed && fill > 0) {
+				fill -= Time.deltaTime * drainRate;
 			}
 			// Reaching zero re-arms the button, so a press held through the reset starts a new
 			// cycle on the next frame.
-			if (timer2 <= 0) {
-				timer2 = 1;
+			if (fill <= 0) {
+				fill = 1;
 				Pressed = false;
 			}
-			button.fillAmount = timer2;
+			button.fillAmount = fill;
 			
 		}
 }

@@ -32,7 +32,7 @@ public class LoserAiEnemy : MonoBehaviour
 
     private Vector3 point;
     public Transform point2;
-    private Vector3 point3;
+    private Vector3 fleePoint;
 
     private float inputSteer;
     private float inputMove;
@@ -89,12 +89,12 @@ public class LoserAiEnemy : MonoBehaviour
 
     void Update()
     {
-        // point2 is aimed from the player toward this enemy, so point3 lies 30 units further along
+        // point2 is aimed from the player toward this enemy, so fleePoint lies 30 units further along
         // the escape line from point2.
         Quaternion point_Rotation = Quaternion.LookRotation(Enemy.position - Player.position);
         point2.rotation = point_Rotation;
-        // point3 is recomputed every frame, so the flee target follows the player's position.
-        point3 = point2.position + point2.forward * 30;
+        // fleePoint is recomputed every frame, so the flee target follows the player's position.
+        fleePoint = point2.position + point2.forward * 30;
         
 
         if (Attack && !death) { AttackMode(); }
@@ -222,7 +222,7 @@ public class LoserAiEnemy : MonoBehaviour
         // Squared distance is compared with squared ChaseDistans. Leaving that range drops aggro
         // and returns to the wander point.
         if (Distans >= ChaseDistans * ChaseDistans) { Attack = false; Navigator.SetDestination(point); NoActiv = false; }
-         else {Navigator.SetDestination(point3); ModeVelocity = 1.0f;}
+         else {Navigator.SetDestination(fleePoint); ModeVelocity = 1.0f;}
     }
 
     private bool RandomPoint(Vector3 center, float Randomrange, out Vector3 result)
@@ -250,7 +250,7 @@ public class LoserAiEnemy : MonoBehaviour
         Gizmos.color = Color.black;
         Gizmos.DrawSphere(point, 1);
        Gizmos.color = Color.white;
-        Gizmos.DrawSphere(point3, 1);
+        Gizmos.DrawSphere(fleePoint, 1);
 
     }
 }

@@ -25,7 +25,7 @@ public class QuestControl : MonoBehaviour {
 	int QuestNumber;
 	int Bonus;
 	
-	bool OutOffRange;
+	bool OutOfRange;
 	
 	public bool StartQuest;
 	
@@ -42,7 +42,7 @@ public class QuestControl : MonoBehaviour {
 		
 		// Past quest 20 the fixed list is exhausted, and quests are picked at random instead.
 		if (PlayerPrefs.GetInt("QuestNumber") > 20) {
-		OutOffRange = true;
+		OutOfRange = true;
 		}
 		QuestBonus.alpha = 0;
 	}
@@ -67,7 +67,7 @@ public class QuestControl : MonoBehaviour {
 		Num.text = "" + QuestNumber;
 		
 		if (PlayerPrefs.GetInt("QuestNumber") > 20) {
-		OutOffRange = true;
+		OutOfRange = true;
 		}
 		
 		// All counts at zero means the quest is done, or not yet set up; at startup Bonus is 0, so
@@ -78,7 +78,7 @@ public class QuestControl : MonoBehaviour {
 		QuestBonus.text = "Quest Bonus + " + Bonus;
 			// The quest number is saved only while advancing through the fixed list; random quests
 			// are not stored.
-			if (!OutOffRange) {
+			if (!OutOfRange) {
 				if (Bonus != 0) {
 				OnBonus = true;
 				
@@ -86,10 +86,10 @@ public class QuestControl : MonoBehaviour {
 				
 				PlayerPrefs.SetInt("QuestNumber", QuestNumber);
 				// Past quest 20 a random quest is picked on this tick, so quest 20's bonus is paid once.
-				OutOffRange = QuestNumber > 20;
+				OutOfRange = QuestNumber > 20;
 				}
 			}
-			if (OutOffRange) {
+			if (OutOfRange) {
 				// Random.Range with ints excludes the top, so a random quest is between 0 and 19.
 				QuestNumber = Random.Range(0,20);
 			}
